@@ -123,6 +123,10 @@ public class CameraZoomer : MonoBehaviour {
 		transform.position = new Vector3 (transform.position.x, player.transform.position.y + distance, transform.position.z);
 		}
 
+	public void InitialZoom () {
+		kamera.fieldOfView = startSize;
+	}
+
 	public void inSkins () {
 		iTween.MoveTo (gameObject, iTween.Hash ("time", 0.5f, "y", 3.3f, "easetype", iTween.EaseType.linear));
 		StartCoroutine (skinZoomInIE (0.01f));

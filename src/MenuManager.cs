@@ -396,14 +396,14 @@ public class MenuManager : MonoBehaviour
         if(Input.GetMouseButtonUp(0))
         {
 
-			// BUp runs on release even when the finger has moved off the button, so the pressed
+			// PressUp runs on release even when the finger has moved off the button, so the pressed
 			// look is always undone.
 			if(catchedObject!=null)
 			{
 				b= catchedObject.GetComponent<Button>();
 				if(b!=null)
 				{
-					b.BUp();
+					b.PressUp();
 				}
 			}
 
