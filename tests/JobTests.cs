@@ -30,6 +30,7 @@ public class JobTests : Play
         Assert.Contains("text Best: 12", Log);
         Assert.True(Obj("soundUnMute").activeSelf);
         Assert.False(Obj("soundMute").activeSelf);
+        Assert.Equal(0, AudioListener.volume);
         Assert.Equal(0, MenuManager.Instance.fader.color.a, 3);
         Assert.Equal(3.3f, Camera.main.transform.position.y, 3);
         Assert.True(Camera.main.fieldOfView < 60);
@@ -356,6 +357,7 @@ public class JobTests : Play
         Assert.Equal(ball.y, Obj("PlayerJoint").transform.position.y, 3);
         Assert.Equal(44, Obj("Ring").transform.childCount);
         Assert.NotEqual(0, Obj("Roller").transform.eulerAngles.y);
+        Assert.NotEqual(0, Obj("Cube").transform.eulerAngles.y);
         Assert.Equal(5, Obj("Label").GetComponent<MeshRenderer>().sortingOrder);
         var explosion = (GameObject)Object.Instantiate(GameManager.Instance.explosion);
         Assert.Equal(1 + GameManager.Instance.PlayerMat.GetColor("_BackTopColor").a, explosion.GetComponent<DeathExplode>().explosionMat.color.a);

@@ -236,6 +236,17 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void Leaving_a_tutorial_zone_ends_the_prompt()
+    {
+        Playing();
+        s.Run("enter TutorialZone");
+        s.Wait(1.1f);
+        s.Run("exit TutorialZone");
+        Assert.False(Obj("Finger").activeSelf);
+        Assert.False(Get<Player>().tutorial);
+    }
+
+    [Fact]
     public void The_defaults_are_not_written_again()
     {
         Start(("coins", 50));

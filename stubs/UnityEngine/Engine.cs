@@ -394,7 +394,7 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return deltaTime; } }
     }
 
-    public enum KeyCode { None, Space, Escape, H, M }
+    public enum KeyCode { None, H }
 
     /// <summary>Mouse and keys; the host sets them for each frame.</summary>
     public static class Input

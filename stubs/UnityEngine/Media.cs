@@ -71,7 +71,6 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public bool isPlaying;
-        public int plays;
         public AnimationState this[string clip]
         {
             get
@@ -81,7 +80,7 @@ namespace UnityEngine
                 return s;
             }
         }
-        public void Play() { isPlaying = true; plays++; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         internal override Component Clone()
         {
