@@ -20,6 +20,7 @@ public class iTween
     LoopType loop;
     Vector3 start, end;
     Action<float> apply;
+    Action<iTween> begin;
 
     static iTween() { Engine.Tick += Update; }
 
@@ -44,12 +45,10 @@ public class iTween
             ease = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutQuad,
             loop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none,
             unscaled = args.ContainsKey("ignoretimescale") && (bool)args["ignoretimescale"],
+            begin = begin,
         };
-        t.Begin = begin;
         running.Add(t);
     }
-
-    Action<iTween> Begin;
 
     /// <summary>Moves the position, or the local one with islocal, to the given x, y and z.</summary>
     public static void MoveTo(GameObject target, Hashtable args)
@@ -119,7 +118,7 @@ public class iTween
             if (!t.target.activeInHierarchy) continue;
             float dt = t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
             if (t.delay > 0) { t.delay -= dt; continue; }
-            if (!t.started) { t.started = true; t.Begin(t); }
+            if (!t.started) { t.started = true; t.begin(t); }
             t.elapsed += dt;
             float k = t.duration <= 0 ? 1 : Mathf.Clamp01(t.elapsed / t.duration);
             t.apply(Ease(t.ease, k));
