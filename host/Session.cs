@@ -52,7 +52,7 @@ public class Session
     public void Tap(string name = null)
     {
         GameObject go = name == null ? null : Find(name);
-        Vector3 at = go == null ? new Vector3(Screen.width / 2, Screen.height / 2, 1) : ScreenPoint(go.transform.position);
+        Vector3 at = go == null ? new Vector3(Screen.width / 2, Screen.height / 2, 0) : ScreenPoint(go.transform.position);
         if (name != null && (go == null || !go.activeInHierarchy || at.z <= 0 || at.x < 0 || at.x > Screen.width || at.y < 0 || at.y > Screen.height))
         {
             Engine.Print(name + (go == null ? ": none" : ": not on screen"));
