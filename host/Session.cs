@@ -80,6 +80,11 @@ public class Session
             Engine.Print(name + ": none");
             return;
         }
+        if (ball.GetComponent<Rigidbody>().isKinematic)
+        {
+            Engine.Print("Player: not in play");
+            return;
+        }
         if (message == "OnCollisionEnter")
         {
             ball.SendMessage(message, new Collision(other));
