@@ -39,20 +39,11 @@ public class Session
             .FirstOrDefault();
     }
 
-    /// <summary>Where the main camera sees a point, in pixels; z is its depth before the camera.</summary>
-    public static Vector3 ScreenPoint(Vector3 world)
-    {
-        Transform cam = Camera.main.transform;
-        Vector3 p = Quaternion.Inverse(cam.rotation) * (world - cam.position);
-        float h = (float)Math.Tan(Camera.main.fieldOfView * Mathf.Deg2Rad / 2) * p.z, w = h * Screen.width / Screen.height;
-        return new Vector3((p.x / w + 1) / 2 * Screen.width, (p.y / h + 1) / 2 * Screen.height, p.z);
-    }
-
     /// <summary>Press and release where the named object is seen, or at the screen centre; only what is on the screen.</summary>
     public void Tap(string name = null)
     {
         GameObject go = name == null ? null : Find(name);
-        Vector3 at = go == null ? new Vector3(Screen.width / 2, Screen.height / 2, 0) : ScreenPoint(go.transform.position);
+        Vector3 at = go == null ? new Vector3(Screen.width / 2, Screen.height / 2, 0) : Camera.main.WorldToScreenPoint(go.transform.position);
         if (name != null && (go == null || !go.activeInHierarchy || at.z <= 0 || at.x < 0 || at.x > Screen.width || at.y < 0 || at.y > Screen.height))
         {
             Engine.Print(name + (go == null ? ": none" : ": not on screen"));

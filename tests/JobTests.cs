@@ -374,7 +374,7 @@ public class JobTests : Play
     {
         Menu();
         var sprite = Obj("HelpSprite").GetComponent<SpriteRenderer>();
-        Input.Set(true, true, false, Session.ScreenPoint(Obj("Help").transform.position));
+        Input.Set(true, true, false, Camera.main.WorldToScreenPoint(Obj("Help").transform.position));
         Engine.Frame(Session.FrameTime);
         Assert.Equal(0.75f, sprite.color.a);
         Input.Set(false, false, true, Vector3.zero);

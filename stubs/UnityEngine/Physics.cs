@@ -139,5 +139,12 @@ namespace UnityEngine
 
         /// <summary>The point at screen.z in front of the camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 screen) { return transform.position + transform.rotation * Local(screen, screen.z); }
+
+        /// <summary>Where the camera sees a world point, in pixels; z is its depth before the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 world)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (world - transform.position), edge = Local(new Vector3(Screen.width, Screen.height, 0), p.z);
+            return new Vector3((p.x / edge.x + 1) / 2 * Screen.width, (p.y / edge.y + 1) / 2 * Screen.height, p.z);
+        }
     }
 }
