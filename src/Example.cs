@@ -44,7 +44,7 @@ public class Example : MonoBehaviour
 
 	IEnumerator loadFromFile(string imagePath)
 	{
-		WWW www = new WWW (imagePath);
+		using WWW www = new WWW (imagePath);
 
 		yield return www;
 

@@ -177,7 +177,7 @@ public class GameManager : MonoBehaviour
         InverseMat.DOColor(inverseMats[colorNow].GetColor("_RightTopColor"), "_RightTopColor",speed);
         InverseMat.DOColor(inverseMats[colorNow].GetColor("_RightBottomColor"), "_RightBottomColor",speed);
         InverseMat.DOColor(inverseMats[colorNow].GetColor("_LeftTopColor"), "_LeftTopColor",speed);
-        InverseMat.DOColor(capMats[colorNow].GetColor("_LeftBottomColor"), "_LeftBottomColor",speed);
+        InverseMat.DOColor(inverseMats[colorNow].GetColor("_LeftBottomColor"), "_LeftBottomColor",speed);
 
         BackMat.DOColor(backMats[colorNow].GetColor("_Color1"), "_Color1",speed);
         BackMat.DOColor(backMats[colorNow].GetColor("_Color2"), "_Color2",speed);
@@ -722,7 +722,7 @@ public class GameManager : MonoBehaviour
         InverseMat.DOColor(inverseMats[colorNow].GetColor("_RightTopColor"), "_RightTopColor", speed);
         InverseMat.DOColor(inverseMats[colorNow].GetColor("_RightBottomColor"), "_RightBottomColor", speed);
         InverseMat.DOColor(inverseMats[colorNow].GetColor("_LeftTopColor"), "_LeftTopColor", speed);
-        InverseMat.DOColor(capMats[colorNow].GetColor("_LeftBottomColor"), "_LeftBottomColor", speed);
+        InverseMat.DOColor(inverseMats[colorNow].GetColor("_LeftBottomColor"), "_LeftBottomColor", speed);
 
         BackMat.DOColor(backMats[colorNow].GetColor("_Color1"), "_Color1", speed);
         BackMat.DOColor(backMats[colorNow].GetColor("_Color2"), "_Color2", speed);

@@ -193,8 +193,7 @@ public class MenuManager : MonoBehaviour
 
 	private void OverFadeUp()
     {
-        // Darkens the game-over backdrop to about 0.39 alpha; OverFadeDown starts from 1, so the
-        // alpha jumps before fading to 0.
+        // Darkens the game-over backdrop to about 0.39 alpha; OverFadeDown fades it from there to 0.
         iTween.ValueTo(gameObject, iTween.Hash(
 
 			"time",0.4f,
@@ -213,7 +212,7 @@ public class MenuManager : MonoBehaviour
         iTween.ValueTo(gameObject, iTween.Hash(
 
 			"time",0.4f,
-			"from",1,
+			"from",0.3882353f,
 			"to",0,
 			"easetype", iTween.EaseType.linear,
 
@@ -387,9 +386,9 @@ public class MenuManager : MonoBehaviour
 
 						
 					}
-						catchedObject=hitInfo.collider;
                     
                 }
+				catchedObject=hitInfo.collider;
             
 
         }

@@ -10,7 +10,7 @@ public class MusicController : MonoBehaviour
 
 	private void Update()
     {
-        if (Input.GetKey(KeyCode.H))
+        if (Input.GetKeyDown(KeyCode.H))
         {
 			Audio1.Play();
 			Audio2.Play();
@@ -49,12 +49,12 @@ public class MusicController : MonoBehaviour
 	void _Update () 
 	{
 		// Swaps sources 0.3 s before the clip end so the second copy is already fading in as the
-		// first runs out.
-		if(Audio1.time>track.length-delta)
+		// first runs out; a copy already playing for less than delta was started by this swap.
+		if(Audio1.time>track.length-delta&&!(Audio2.isPlaying&&Audio2.time<delta))
 	{
 			ChangeSourceTo2();
 		}
-		if(Audio2.time>track.length-delta)
+		if(Audio2.time>track.length-delta&&!(Audio1.isPlaying&&Audio1.time<delta))
 		{
 			ChangeSourceTo1();
 		}
@@ -65,7 +65,7 @@ public class MusicController : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		_Update();
 		// Restarts itself every 0.1 s as a slower replacement for Update; StopAllCoroutines ends
-		// it, so StartMusic and StopMusic restart it.
+		// it, so StartMusic restarts it (a fade-out runs without it, so no swap raises a volume).
 		StartCoroutine(UpdateIE(0.1f));
     }
 
@@ -130,7 +130,6 @@ public class MusicController : MonoBehaviour
 	public void StopMusic()
 	{
 		StopAllCoroutines();
-		StartCoroutine(UpdateIE(0.1f));
 		StartCoroutine(StopMusicIE());
 	}
 	public void BypassMusic(bool bull)

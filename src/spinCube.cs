@@ -7,6 +7,6 @@ public class spinCube : MonoBehaviour {
 	void Update ()
 	{
 		// Scaling by deltaTime makes rotateSpeed degrees per second regardless of frame rate.
-		gameObject.transform.RotateAround (transform.localPosition, Vector3.up, rotateSpeed * Time.deltaTime);
+		gameObject.transform.RotateAround (transform.position, Vector3.up, rotateSpeed * Time.deltaTime);
 	}
 }

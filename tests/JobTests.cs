@@ -245,14 +245,19 @@ public class JobTests : Play
     {
         Playing();
         AudioSource one = Obj("Music1").GetComponent<AudioSource>(), two = Obj("Music2").GetComponent<AudioSource>();
-        s.Wait(29.8f);
-        Assert.True(two.isPlaying);
-        s.Wait(3);
+        s.Wait(29.6f);
+        while (!two.isPlaying) s.Wait(Session.FrameTime);
+        s.Wait(0.5f);
+        Assert.Equal(0.5f, two.time, 1); // started once, not again by the checks after it
+        s.Wait(2.5f);
         Assert.True(two.volume > one.volume);
         Die();
         s.Wait(0.5f);
         Assert.Equal(700, two.GetComponent<AudioLowPassFilter>().cutoffFrequency);
-        one.Stop();
+        s.Wait(20);
+        s.Tap("Home"); // a few seconds before the clip's end
+        s.Wait(20);
+        Assert.False(one.isPlaying || two.isPlaying);
         s.Run("key H");
         Assert.True(one.isPlaying);
     }

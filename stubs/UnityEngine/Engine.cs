@@ -405,12 +405,12 @@ namespace UnityEngine
         {
             Input.down = down; Input.held = held; Input.up = up; mousePosition = position;
         }
-        /// <summary>Holds a key for the next frame.</summary>
+        /// <summary>Presses a key for the next frame: it goes down and up in that frame.</summary>
         public static void Press(KeyCode k) { key = k; }
         public static bool GetMouseButtonDown(int b) { return b == 0 && down; }
         public static bool GetMouseButton(int b) { return b == 0 && held; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && up; }
-        public static bool GetKey(KeyCode k) { return key == k; }
+        public static bool GetKeyDown(KeyCode k) { return key == k; }
     }
 
     public static class Screen

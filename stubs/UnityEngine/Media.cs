@@ -154,7 +154,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a local file; there is no network.</summary>
-    public class WWW
+    public class WWW : System.IDisposable
     {
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
@@ -163,5 +163,6 @@ namespace UnityEngine
             if (File.Exists(path)) bytes = File.ReadAllBytes(path);
             else error = "not found: " + path;
         }
+        public void Dispose() { bytes = null; }
     }
 }
