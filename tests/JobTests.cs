@@ -246,7 +246,8 @@ public class JobTests : Play
         Playing();
         AudioSource one = Obj("Music1").GetComponent<AudioSource>(), two = Obj("Music2").GetComponent<AudioSource>();
         s.Wait(29.6f);
-        while (!two.isPlaying) s.Wait(Session.FrameTime);
+        for (int i = 0; i < 30 && !two.isPlaying; i++) s.Wait(Session.FrameTime);
+        Assert.True(two.isPlaying);
         s.Wait(0.5f);
         Assert.Equal(0.5f, two.time, 1); // started once, not again by the checks after it
         s.Wait(2.5f);
