@@ -106,8 +106,8 @@ public class CameraZoomer : MonoBehaviour {
 		StartCoroutine (playZoomIE (0.01f));
 	}
 
-	void Upgrade (float nevv) {
-		kamera.orthographicSize = nevv;
+	void Upgrade (float size) {
+		kamera.orthographicSize = size;
 	}
 
 	void endtween() {

@@ -22,7 +22,7 @@ public class CharacterSlider : MonoBehaviour {
     private float velocity;
     private float time = 0;
 
-    private bool inertion;
+    private bool inertia;
 
     public float SmoothTime = 0.2f;
 
@@ -126,9 +126,9 @@ public class CharacterSlider : MonoBehaviour {
 
             // After release and once inertia ends, ease 10% per frame toward the current main
             // skin's resting position.
-            if (!inertion && !Input.GetMouseButton(0))
+            if (!inertia && !Input.GetMouseButton(0))
             {
-                setIntertion();
+                setSliderCorrector();
                 slider = Mathf.Lerp(slider, sliderCorrector, 0.1f);
             }
 
@@ -149,7 +149,7 @@ public class CharacterSlider : MonoBehaviour {
 
 
             //SLIDIN' SLIDER
-            if (inertion && time <= SmoothTime)
+            if (inertia && time <= SmoothTime)
             {
                 slider += velocity;
                 velocity = Mathf.Lerp(velocity, 0, time);
@@ -157,7 +157,7 @@ public class CharacterSlider : MonoBehaviour {
             }
             else
             {
-                inertion = false;
+                inertia = false;
                 time = 0;
             }
 
@@ -209,10 +209,10 @@ public class CharacterSlider : MonoBehaviour {
         tp = Camera.main.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, 20));
         fp = tp;
 
-        inertion = false;
+        inertia = false;
     }
 
-    private void setIntertion()
+    private void setSliderCorrector()
     {
         int index = mainSkin.index;
 
@@ -236,7 +236,7 @@ public class CharacterSlider : MonoBehaviour {
 
     private void OnMouseUp()
     {
-        inertion = true;
+        inertia = true;
     }
 
 
@@ -360,9 +360,9 @@ public class CharacterSlider : MonoBehaviour {
 
     }
 
-    void OnSliderMove(float mm)
+    void OnSliderMove(float value)
     {
-        slider = mm;
+        slider = value;
     }
 
     public void finalBuySkin(int index)
@@ -475,7 +475,7 @@ public class CharacterSlider : MonoBehaviour {
     }
 
 
-    public bool isAviableNewSkin()
+    public bool isAvailableNewSkin()
     {
         if (BuyableCount > 0)
             return true;

@@ -38,7 +38,7 @@ public class Coin : MonoBehaviour {
     /// The mesh hides at once, and destruction waits 0.5s so the pickup sound can play. Requires
     /// the coin to have a parent, since the parent is destroyed.
     /// </summary>
-    void Doin()
+    void Collect()
     {
         MenuManager.Instance.GotCoin();
         Audio.Play();
@@ -62,7 +62,7 @@ public class Coin : MonoBehaviour {
         if (!done && col.gameObject.layer == 15)
         {
             done = true;
-            Doin();
+            Collect();
         }
     }
 }

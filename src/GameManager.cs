@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
 
         player = FindObjectOfType<Player>();
 
-        SetupStage3Weigths();
+        SetupStage3Weights();
         if (!RoadTest)
             StartCoroutine(FirstGenIE());
         StartCoroutine(UpdateIE(0.1f));
@@ -346,7 +346,7 @@ public class GameManager : MonoBehaviour
 
         MenuManager.Instance.UpdateScore(0);
         score = 0;
-        QwadNum = 0;
+        QuadNum = 0;
         playerDead = false;
         // Pending scores from the previous round are dropped so addScore starts from an empty
         // queue.
@@ -435,10 +435,10 @@ public class GameManager : MonoBehaviour
         quad1.transform.parent = roadsDad.transform;
         roads.Add(quad1);
         quad1.name += lastRoad;
-        QwadNum++;
+        QuadNum++;
         // The first quad is skipped. Every later quad reads preScores[0], so a pre-score must
         // already be queued by then.
-        if (QwadNum != 1)
+        if (QuadNum != 1)
         {
             // Only the first quad whose pending score beats the high score is marked, because
             // bestReached stays true until StartGame.
@@ -537,7 +537,7 @@ public class GameManager : MonoBehaviour
     /// Must run once before the first Stage3WeightRandom call. The sum adds onto the field and is
     /// never reset here.
     /// </summary>
-    void SetupStage3Weigths()
+    void SetupStage3Weights()
     {
         for (int i = 0; i < stage3Weights.Length; i++)
         {
@@ -804,7 +804,7 @@ public class GameManager : MonoBehaviour
     List<int> preScores = new List<int>();
     public UnityEngine.Object quad;
 
-    private int QwadNum;
+    private int QuadNum;
 
     private static float firstRoad = -0.26f;
 

@@ -17,7 +17,7 @@ public class Gifts : MonoBehaviour {
     float coinsGiftReady;
 
     public int AskGift (int coins) {
-        if (coins >= 100 && MenuManager.Instance.NewSkinAviable())
+        if (coins >= 100 && MenuManager.Instance.NewSkinAvailable())
             gift = 1;
         else if (Time.time >= coinsGiftReady)
             gift = 2;

@@ -66,7 +66,7 @@ public class MenuManager : MonoBehaviour
 
 	void Start () 
 	{
-		KS=FindObjectOfType<Telbetor_Services>();
+		telbetorServices=FindObjectOfType<Telbetor_Services>();
 		gifts=FindObjectOfType<Gifts>();
 		CS=FindObjectOfType<CharacterSlider>();
 		MC=GetComponent<MusicController>();
@@ -315,7 +315,7 @@ public class MenuManager : MonoBehaviour
 			BstObj.localPosition = new Vector3(0, 5.57f, -3);
 			highScore=score;
 			PlayerPrefs.SetInt("highScore",highScore);
-			KS.Report_Score(highScore);
+			telbetorServices.Report_Score(highScore);
 			showingHighscore=true;
 		}
 		else
@@ -431,7 +431,7 @@ public class MenuManager : MonoBehaviour
                                 
                                 // The banner is only requested on the first start after coming
                                 // from the menu; fromMenu is cleared by OnFade1Complete.
-                                if(!NoAds&&fromMenu)KS.Show_Banner_AD();
+                                if(!NoAds&&fromMenu)telbetorServices.Show_Banner_AD();
 
 								EnableParticles(true);
 								BstObj.localPosition = new Vector3(0, 3.56f, -3);
@@ -445,7 +445,7 @@ public class MenuManager : MonoBehaviour
 							StartCoroutine(Play2IE(CS.goPlay()));
 							ActivateUI(false, 1);
                                 BestScorePopUp.SetActive(false);
-                                if (!NoAds && fromMenu) KS.Show_Banner_AD();
+                                if (!NoAds && fromMenu) telbetorServices.Show_Banner_AD();
 
 								EnableParticles(true);
 								BstObj.localPosition = new Vector3(0, 3.56f, -3);
@@ -497,7 +497,7 @@ public class MenuManager : MonoBehaviour
 							MC.StopMusic();
 
 							// fromMenu is set again so the next Play can request the banner again.
-							if(!NoAds)KS.Destroy_Banner();
+							if(!NoAds)telbetorServices.Destroy_Banner();
 							fromMenu=true;
 						break;
 
@@ -572,20 +572,20 @@ public class MenuManager : MonoBehaviour
 
 
 							case"Leaderboards":
-							KS.Show_Leaderboard_UI();
+							telbetorServices.Show_Leaderboard_UI();
 							break;
 
 							case"ShareBestScore":
-							KS.Share(highScore);
+							telbetorServices.Share(highScore);
 							BestScorePopUp.SetActive(false);
 							break;
 
 							case"Purchase":
-							KS.Purchase();
+							telbetorServices.Purchase();
 							break;
 
 							case"Restore":
-							KS.Restore();
+							telbetorServices.Restore();
 							break;
 
 							case"JalrotraPage":
@@ -665,13 +665,13 @@ public class MenuManager : MonoBehaviour
         goToSkins2();
         CS.BuySkin();
         // The 100 coins are taken without a balance check here; callers are expected to use
-        // NewSkinAviable first.
+        // NewSkinAvailable first.
         addCoins(-100);
     }
 
-    public bool NewSkinAviable()
+    public bool NewSkinAvailable()
     {
-        return (CS.isAviableNewSkin());
+        return (CS.isAvailableNewSkin());
     }
 
 	public void UpdateScore()
@@ -703,23 +703,23 @@ public class MenuManager : MonoBehaviour
 		gifts.PlayingTime();
 	}
 
-	private void ActivateUI(bool bull,float delay)
+	private void ActivateUI(bool active,float delay)
 	{
-		StartCoroutine(ActivateUIIE(bull,delay));
+		StartCoroutine(ActivateUIIE(active,delay));
 	}
 
-	IEnumerator ActivateUIIE(bool bull,float delay)
+	IEnumerator ActivateUIIE(bool active,float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		mainUp.SetActive(bull);
-		mainDown.SetActive(bull);
+		mainUp.SetActive(active);
+		mainDown.SetActive(active);
 
-		skinUp.SetActive(bull);
-		skinDown.SetActive(bull);
+		skinUp.SetActive(active);
+		skinDown.SetActive(active);
 
 		// overDown is not toggled with the rest, so it stays active whenever the others are
 		// hidden.
-		overUp.SetActive(bull);
+		overUp.SetActive(active);
 	}
 
 
@@ -823,7 +823,7 @@ public class MenuManager : MonoBehaviour
 	public GameObject NoAdsRestoreObj;
 
     private Gifts gifts;
-    private Telbetor_Services KS;
+    private Telbetor_Services telbetorServices;
     public static bool soundMuted=false;
 
 	public bool NoAds=false;

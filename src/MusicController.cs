@@ -132,10 +132,10 @@ public class MusicController : MonoBehaviour
 		StopAllCoroutines();
 		StartCoroutine(StopMusicIE());
 	}
-	public void BypassMusic(bool bull)
+	public void BypassMusic(bool muffle)
 	{
 
-		if(bull)
+		if(muffle)
 		{
 			// 700 Hz muffles the music on game over; 22000 Hz lets practically the whole audible
 			// range through.

@@ -236,9 +236,9 @@ public class Player : MonoBehaviour {
         }
     }
 
-    public void setActive(bool bull) {
-        isActive = bull;
-        if (bull)
+    public void setActive(bool active) {
+        isActive = active;
+        if (active)
             startForce();
     }
 
@@ -283,7 +283,7 @@ public class Player : MonoBehaviour {
             // jumpable2 still true on exit means no spring jump was used inside the zone, so the
             // spring only animates when it was.
             if (jumpable2 == false) {
-                col.GetComponent<Springer_Script>().Springg();
+                col.GetComponent<Springer_Script>().Spring();
             }
             jumpable2 = false;
         }
@@ -294,14 +294,14 @@ public class Player : MonoBehaviour {
 
         if (col.name == "AutoSpringer") {
             if (jumpable2 == false) {
-                col.GetComponent<Springer_Script>().Springg();
+                col.GetComponent<Springer_Script>().Spring();
             }
             autojump3 = false;
         }
 
         if (col.name == "AutoSpringer2") {
             if (jumpable2 == false)
-                col.GetComponent<Springer_Script>().Springg();
+                col.GetComponent<Springer_Script>().Spring();
             forceJump = false;
             autojump3 = false;
         }

@@ -99,7 +99,7 @@ public class ScoreColor : MonoBehaviour {
         // done keeps a gate from scoring twice when the ball re-enters it.
         if (!done && col.name == "Player") {
             done = true;
-            StartCoroutine (IE1());
+            StartCoroutine (ShowScoreIE());
 
             if (BestScored) {
                 OpenFlag();
@@ -107,7 +107,7 @@ public class ScoreColor : MonoBehaviour {
         }
     }
 
-    IEnumerator IE1() {
+    IEnumerator ShowScoreIE() {
         yield return new WaitForSeconds(.1f);
         
         updateColor = true;

@@ -17,7 +17,7 @@ public class Splash : MonoBehaviour {
             PlayerPrefs.SetInt("bc", 0);
             PlayerPrefs.SetInt("coins", 0);
         }
-        	Coroutiner();
+        	ToMenu();
 	}
 
     // Update is called once per frame
@@ -26,7 +26,7 @@ public class Splash : MonoBehaviour {
     }
 
 
-	public void Coroutiner () {
+	public void ToMenu () {
         Coroutine coro = StartCoroutine(ToMenuIE( 3f));
 	}
 

@@ -22,7 +22,7 @@ public class Springer_Script : MonoBehaviour {
     /// <summary>
     /// Called by Player when it leaves a spring zone without using the spring.
     /// </summary>
-    public void Springg () {
+    public void Spring () {
         animus.Play();
         Audio.Play();
     }

@@ -4,7 +4,7 @@ public class Tutorial : MonoBehaviour {
     bool jumped;
     bool go;
     bool trigged;
-    Player flayer;
+    Player player;
     public GameObject FingerAnim;
     public Animation Animus;
     public iTween.EaseType es;
@@ -22,7 +22,7 @@ public class Tutorial : MonoBehaviour {
                 jumped = true;
 
                 // Handing timeScale back lets Player resume its own slow motion control.
-                flayer.tutorial = false;
+                player.tutorial = false;
                 FingerAnim.SetActive(false);
             }
         }
@@ -32,9 +32,9 @@ public class Tutorial : MonoBehaviour {
         if (trigged == false) {
             if (col.name == "Player") {
                 go = true;
-                flayer = col.GetComponent<Player>();
+                player = col.GetComponent<Player>();
 
-                flayer.tutorial = true;
+                player.tutorial = true;
 
                 trigged = true;
                 // ignoretimescale is needed because the tween itself drives Time.timeScale down to
@@ -53,7 +53,7 @@ public class Tutorial : MonoBehaviour {
             if (col.name == "Player") {
                 go = false;
                 jumped = true; 
-                flayer.tutorial = false;
+                player.tutorial = false;
                 FingerAnim.SetActive(false);
 
             }
