@@ -214,11 +214,7 @@ public class CharacterSlider : MonoBehaviour {
 
     private void setSliderCorrector()
     {
-        int index = mainSkin.index;
-
-        float cur = -1.5f * index;
-
-        sliderCorrector = cur;
+        sliderCorrector = -1.5f * mainSkin.index;
     }
 
     private void OnMouseDrag()
@@ -230,8 +226,7 @@ public class CharacterSlider : MonoBehaviour {
         slider -= (pp.x - tp.x) * tDelta;
 
 
-        float chungus = tp.x - pp.x;
-        velocity = chungus * delta2;
+        velocity = (tp.x - pp.x) * delta2;
     }
 
     private void OnMouseUp()

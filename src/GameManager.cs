@@ -521,11 +521,9 @@ public class GameManager : MonoBehaviour
     void Stage3Random()
     {
         int a;
-        int s = 0;
         do
         {
             a = Stage3WeightRandom();
-            s++;
         } while (stage3Roads[a] == LastGenRoad);
         stage3Random = a;
 
@@ -567,10 +565,7 @@ public class GameManager : MonoBehaviour
                 break;
             }
         }
-        float g = f;
-
-        g = stage3Weights[weightIndex];
-        float b = g / stage3Weights.Length;
+        float b = stage3Weights[weightIndex] / stage3Weights.Length;
         stage3Weights[weightIndex] = 0;
         for (int i = 0; i < stage3Weights.Length; i++)
         {

@@ -341,7 +341,7 @@ public class MenuManager : MonoBehaviour
 
 		squareDeath++;
 
-        int giftType=gifts.AskGift(Coins);
+        gifts.AskGift(Coins);
 
         GiftPlace.localPosition = new Vector3(0, -2.48f, -3);
 
@@ -408,7 +408,6 @@ public class MenuManager : MonoBehaviour
 
 
 
-			Vector3 v=Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitInfo, 100f,lm);
             // hitInfo keeps its old value when the release raycast misses, so this check can still
             // pass on a stale hit.

@@ -63,8 +63,7 @@ public class RandomManager : MonoBehaviour {
 	/// Usable only after Start has filled the tables.
 	/// </summary>
 	public static int RRandom (int i) {
-		int a = RandomArray [Random.Range(0,i * 10)];
-		return a;
+		return RandomArray [Random.Range(0,i * 10)];
 	}
 
 	public static int Stage2Random () {
@@ -73,8 +72,7 @@ public class RandomManager : MonoBehaviour {
 	
 	
 	public static int Stage3Random () {
-		int a = Stage3RandomArray [Random.Range (0, 100)];
-		return a;
+		return Stage3RandomArray [Random.Range (0, 100)];
 	}
 
 

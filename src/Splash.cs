@@ -27,7 +27,7 @@ public class Splash : MonoBehaviour {
 
 
 	public void ToMenu () {
-        Coroutine coro = StartCoroutine(ToMenuIE( 3f));
+        StartCoroutine(ToMenuIE( 3f));
 	}
 
 	/// <summary>
