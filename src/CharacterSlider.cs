@@ -140,7 +140,7 @@ public class CharacterSlider : MonoBehaviour {
 
 
 
-            //CAP BIG SLIDER OT UNECCESARY SUCKER
+            // Keeps slider within [-range, 0].
             if (slider > 0)
                 slider = 0;
 
@@ -148,7 +148,7 @@ public class CharacterSlider : MonoBehaviour {
                 slider = -range;
 
 
-            //SLIDIN' SLIDER
+            // After release the slider coasts on the last drag velocity for up to SmoothTime.
             if (inertia && time <= SmoothTime)
             {
                 slider += velocity;
