@@ -16,7 +16,7 @@ public class Gifts : MonoBehaviour {
     int gift;
     float coinsGiftReady;
 
-    public int AskGift (int coins) {
+    public void AskGift (int coins) {
         if (coins >= 100 && MenuManager.Instance.NewSkinAvailable())
             gift = 1;
         else if (Time.time >= coinsGiftReady)
@@ -25,7 +25,6 @@ public class Gifts : MonoBehaviour {
             gift = 0;
         NewSkinGift.SetActive(gift == 1);
         CoinsGift.SetActive(gift == 2);
-        return gift;
     }
 
     public void getGift () {
